@@ -28,9 +28,9 @@ namespace ExpertPdf
         protected void SavePdfFromHtml(string html, string outputFile)
         {
             var o = PdfDocumentOptions;
-            var ignoreCase = RegexOptions.Singleline | RegexOptions.IgnoreCase;
-            html = Regex.Replace(html, @"<(head|style|script)\b.*?</\1\s*>", "", ignoreCase);
-            html = Regex.Replace(html, @"</?(p|div|br|h[1-6]|li|tr)\b[^>]*>", "\n", ignoreCase);
+            var options = RegexOptions.Singleline | RegexOptions.IgnoreCase;
+            html = Regex.Replace(html, @"<(head|style|script)\b.*?</\1\s*>", "", options);
+            html = Regex.Replace(html, @"</?(p|div|br|h[1-6]|li|tr)\b[^>]*>", "\n", options);
             html = WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]*>", ""));
 
             var builder = new PdfDocumentBuilder();
