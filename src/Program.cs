@@ -40,8 +40,6 @@ namespace BriviVel
 
                 pdfConverter.PdfFooterOptions.FooterText = footerString;
 
-                // A failed conversion is swallowed and the program exits with no message, so
-                // callers must check that the output file exists.
                 try
                 {
                     // this method convert only the content of the RTF document from a specified disk file
@@ -49,6 +47,8 @@ namespace BriviVel
                 }
                 catch(Exception ex)
                 {
+                    Console.Error.WriteLine(ex.Message);
+                    Environment.ExitCode = 1;
                     return;
                 }
             }
@@ -81,6 +81,8 @@ namespace BriviVel
                 }
                 catch (Exception ex)
                 {
+                    Console.Error.WriteLine(ex.Message);
+                    Environment.ExitCode = 1;
                 }
             }
 

@@ -1,6 +1,6 @@
 // Stand-in for the ExpertPdf converters, which no registry here serves: RTF becomes HTML through RtfPipe,
-// the HTML's text is written with PdfPig on A4 pages within the margins, with the footer on each page.
-// No layout or images are rendered. It accepts no licence key, so every page is marked unlicensed.
+// whose text alone PdfPig writes on A4 pages within the margins, with the footer on each page. It takes
+// no licence key, so every page is marked unlicensed.
 using System.IO;
 using System.Net;
 using System.Text;

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -22,7 +23,7 @@ public class ProgramTests
     public void WrongArgumentCountPrintsUsage()
     {
         var output = new StringWriter();
-        System.Console.SetOut(output);
+        Console.SetOut(output);
         Start("RTF");
         Assert.StartsWith("Usage: BriviVel.exe", output.ToString());
     }
@@ -39,7 +40,7 @@ public class ProgramTests
     [Fact]
     public void HtmlBecomesPdfWithFooter()
     {
-        var text = Run("HTML", "a.html", "<html><head><title>Title</title></head><body><p>A &amp; B&nbsp;&euro;</p><p>C</p></body></html>");
+        var text = Run("HTML", "a.html", "<head><title>Title</title></head><p>A &amp; B&nbsp;&euro;</p>");
         Assert.Contains("A & B €", text);
         Assert.Contains("My footer", text);
         Assert.DoesNotContain("Title", text);
@@ -47,7 +48,13 @@ public class ProgramTests
     }
 
     [Theory]
-    [InlineData("rtf", "a.rtf", @"{\rtf1 Text.}")]
-    [InlineData("HTML", "missing.html", null)]
-    public void NoPdfIsWritten(string type, string input, string content) => Assert.Null(Run(type, input, content));
+    [InlineData("rtf", "a.rtf", @"{\rtf1 Text.}", 0)]
+    [InlineData("RTF", "a.rtf", null, 1)]
+    [InlineData("HTML", "a.html", null, 1)]
+    public void NoPdfIsWritten(string type, string input, string content, int exitCode)
+    {
+        Assert.Null(Run(type, input, content));
+        Assert.Equal(exitCode, Environment.ExitCode);
+        Environment.ExitCode = 0;
+    }
 }
