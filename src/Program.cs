@@ -57,7 +57,6 @@ namespace BriviVel
                 string htmlFileUrl = args[2];
                 string outputFileName = args[3];
 
-                // The two constructor arguments are passed as zero.
                 ExpertPdf.HtmlToPdf.PdfConverter pdfConverter = new ExpertPdf.HtmlToPdf.PdfConverter(0, 0);
                 pdfConverter.LicenseKey = "HTML_TO_PDF_LICENSE_KEY_PLACEHOLDER";
 
